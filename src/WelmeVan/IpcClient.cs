@@ -1,0 +1,51 @@
+using System;
+using System.Runtime.Remoting.Channels;
+using System.Runtime.Remoting.Channels.Ipc;
+using System.Runtime.Remoting;
+using System.Windows.Forms;
+
+namespace WelmeVan
+{
+    class IpcClient
+    {
+        IpcStatus _ipcStatus;
+        IpcClientChannel _clientChannel;
+
+        public IpcClient(string portName, string objUri)
+        {
+            _clientChannel = new IpcClientChannel();
+            ChannelServices.RegisterChannel(_clientChannel, true);
+
+            string s = string.Format("ipc://{0}/{1}", portName, objUri);
+            _ipcStatus = Activator.GetObject(typeof(IpcStatus), s) as IpcStatus;
+        }
+
+        /// <summary>
+        /// Unregistering can throw if the channel is already gone; the finalizer swallows that
+        /// since nothing can handle it there.
+        /// </summary>
+        ~IpcClient()
+        {
+            try
+            {
+                ChannelServices.UnregisterChannel(_clientChannel);
+            }
+            catch(Exception ex)
+            {
+                return;
+            }
+        }
+
+        public void noticeStatus(string status)
+        {
+            try
+            {
+                _ipcStatus.ChangeStatus(status);
+            }
+            catch(Exception ex)
+            {
+                throw;
+            }
+        }
+    }
+}
