@@ -1,12 +1,14 @@
 using System;
 using System.Drawing;
+using System.IO;
+using System.Runtime.InteropServices;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
 using System.IO.Ports;
 using System.IO.MemoryMappedFiles;
 using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Ipc;
-using RegistryManager;
 using System.Management;
 
 namespace WIME
@@ -55,6 +57,9 @@ namespace WIME
         public Point pntConnection;
         private MemoryMappedFile share_mem;
         private MemoryMappedViewAccessor accessor;
+        //画像取得、FW更新時のスキャナSDK
+        private WelmeVan.OptoSerial optoSerial;
+        private bool optoPrevIsOpen;
 
         //IPC
         private WelmeVan.IpcStatus _processStatus;
@@ -1014,16 +1019,168 @@ namespace WIME
             return suspendToolStripMenuItem.Checked;
         }
 
+        /// <summary>
+        /// The stored image property is set on the scanner and a shot requested; the result comes
+        /// back to WndProc as WM_CNTUP. A continuous capture keeps the session open between shots.
+        /// </summary>
         public void ReqImgCapture()
         {
+            OpenOptoSerial();
+            if ((optoSerial.SetImageProperty(ref regImgCap.imgProp) != 0)
+                || (optoSerial.ManualShootImage(Handle, WelmeVan.OptoSerial.WM_CNTUP, (WelmeVan.OptApi_ShootTriggerType)regImgCap.triggerType, regImgCap.triggerTimeout * 1000) != 0))
+            {
+                formImg.SetImage(null);
+            }
         }
 
+        /// <summary>
+        /// DownloadProc blocks until the update ends, so it runs off the UI thread; its progress
+        /// comes to WndProc as WM_DLCNT.
+        /// </summary>
         public void ReqFwDownload()
         {
+            OpenOptoSerial();
+            WelmeVan.OptoSerial opto = optoSerial;
+            IntPtr handle = Handle;
+            string path = formFwDL.FwFilePath;
+            Thread thread = new Thread(() =>
+            {
+                uint ret;
+                try
+                {
+                    ret = opto.DownloadProc(handle, WelmeVan.OptoSerial.WM_DLCNT, path, 0);
+                }
+                catch (Exception)
+                {
+                    ret = 1;
+                }
+                this.BeginInvoke(new Action(() =>
+                {
+                    ReqCloseSerialProc();
+                    formFwDL.SetMessageBox(ret, (ret == 0) ? Properties.Resources.String_SucceedFwUpdate : Properties.Resources.String_FailedToFwUpdate);
+                }));
+            });
+            thread.IsBackground = true;
+            thread.Start();
         }
 
+        /// <summary>
+        /// Ends the scanner SDK's session and gives the port back to serialPort1, reopened if it
+        /// was open before.
+        /// </summary>
         public void ReqCloseSerialProc()
         {
+            if (optoSerial == null)
+            {
+                return;
+            }
+            optoSerial.Close();
+            optoSerial.Delete();
+            optoSerial = null;
+
+            if ((optoPrevIsOpen == true) && (serialPort1.IsOpen == false))
+            {
+                try
+                {
+                    this.SerialOpen();
+                }
+                catch
+                {
+                    NotifyError(serialPort1.PortName + "をオープンできません。");
+                }
+            }
+            portChecker.Resume(serialPort1, 1000);
+        }
+
+        /// <summary>
+        /// The scanner's SDK opens the port itself, so serialPort1 is closed (and the port checker
+        /// paused) and the SDK's session is opened on the same port number with serialPort1's
+        /// settings.
+        /// </summary>
+        private void OpenOptoSerial()
+        {
+            if (optoSerial != null)
+            {
+                return;
+            }
+            try
+            {
+                optoSerial = new WelmeVan.OptoSerial();
+            }
+            catch (Exception)
+            {
+                throw new InvalidOperationException(Properties.Resources.String_FailedToLoadDLL);
+            }
+
+            portChecker.Suspend();
+            optoPrevIsOpen = serialPort1.IsOpen;
+            if (serialPort1.IsOpen == true)
+            {
+                serialPort1.Close();
+            }
+
+            // The number at the end of the port's name: COM3 gives 3.
+            Match number = Regex.Match(serialPort1.PortName, @"\d+$");
+            if ((optoSerial.Create() != 0)
+                || (optoSerial.Open(number.Success ? int.Parse(number.Value) : 0, serialPort1.BaudRate, serialPort1.DataBits, (int)serialPort1.Parity, (int)serialPort1.StopBits, (int)WelmeVan.OptApi_FlowCtrl.None, true) != 0))
+            {
+                ReqCloseSerialProc();
+                throw new InvalidOperationException(Properties.Resources.String_FailedToConnect);
+            }
+        }
+
+        protected override void WndProc(ref Message m)
+        {
+            switch (m.Msg)
+            {
+                case WelmeVan.OptoSerial.WM_CNTUP:
+                    // wParam 0: the image is ready; otherwise the capture failed or timed out.
+                    Image image = (m.WParam == IntPtr.Zero) ? GetCapturedImage() : null;
+                    if (formImg.IsDisposed == true)
+                    {
+                        ReqCloseSerialProc();
+                    }
+                    else
+                    {
+                        formImg.SetImage(image);
+                    }
+                    break;
+                case WelmeVan.OptoSerial.WM_DLCNT:
+                    formFwDL.SetProgressBar(m.WParam.ToInt32(), m.LParam.ToInt32());
+                    break;
+            }
+            base.WndProc(ref m);
+        }
+
+        /// <summary>
+        /// The captured image, or null when it can't be read.
+        /// </summary>
+        private Image GetCapturedImage()
+        {
+            try
+            {
+                int size = optoSerial.GetImageSize();
+                byte[] data = new byte[size];
+                IntPtr buffer = Marshal.AllocHGlobal(size);
+                try
+                {
+                    if (optoSerial.GetCapturedData(buffer, (uint)size) != 0)
+                    {
+                        return null;
+                    }
+                    Marshal.Copy(buffer, data, 0, size);
+                }
+                finally
+                {
+                    Marshal.FreeHGlobal(buffer);
+                }
+                // The stream stays open for the image's lifetime, as Image.FromStream needs.
+                return Image.FromStream(new MemoryStream(data));
+            }
+            catch (Exception)
+            {
+                return null;
+            }
         }
 
         /// <summary>
@@ -1119,7 +1276,9 @@ namespace WIME
         {
             // The IPC channel is named after the product name, so a second running instance fails
             // to register the same channel name.
-            ChannelServices.RegisterChannel(new IpcServerChannel(Application.ProductName), true);
+            // Security is asked for wherever the channel supports it (as on .NET Framework).
+            IpcServerChannel channel = new IpcServerChannel(Application.ProductName);
+            ChannelServices.RegisterChannel(channel, (object)channel is ISecurableChannel);
 
             _processStatus = new WelmeVan.IpcStatus();
             _processStatus.OnStatusEvent += new WelmeVan.IpcStatus.CallEventHandler(procStatusEvent);

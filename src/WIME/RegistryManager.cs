@@ -99,7 +99,8 @@ namespace WIME
                 // CreateSubKey creates the whole path on first save if it does not exist. Any
                 // failure here, such as access denied, is reported only as a false return.
                 RegistryKey key = Registry.CurrentUser.CreateSubKey(RegistryManager.subKey);
-                key.SetValue(name, value, type);
+                // A String value is written in its ToString form, "True" or "False" for a bool.
+                key.SetValue(name, (type == RegistryValueKind.String) ? value.ToString() : (object)value, type);
                 key.Close();
             }
             catch { return false; }

@@ -14,7 +14,7 @@ namespace WelmeVan
         public IpcClient(string portName, string objUri)
         {
             _clientChannel = new IpcClientChannel();
-            ChannelServices.RegisterChannel(_clientChannel, true);
+            ChannelServices.RegisterChannel(_clientChannel, (object)_clientChannel is ISecurableChannel);
 
             string s = string.Format("ipc://{0}/{1}", portName, objUri);
             _ipcStatus = Activator.GetObject(typeof(IpcStatus), s) as IpcStatus;
