@@ -119,5 +119,86 @@ namespace WIME.Tests
                 Assert.True(app.TrayIconWime);
             }
         }
+
+        /// <summary>
+        /// Form_Connection alone, shown as Form1 shows it, on a port that is not open.
+        /// </summary>
+        private static Form_Connection ShowDialog(SerialPort port)
+        {
+            Thread ui = new Thread(() =>
+            {
+                using (Form_Connection dialog = new Form_Connection(port, 932, WM.CHAR, true, new ConversionManager(), 0, 50, false))
+                {
+                    dialog.ShowDialog();
+                }
+            });
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.Start();
+            return App.WaitForm<Form_Connection>();
+        }
+
+        [Fact]
+        public void EachErrorCodeTheDialogReturns()
+        {
+            var cases = new[]
+            {
+                Tuple.Create("buttonOk", "comboBoxPortName", (object)"/dev/ttyUSB95", ErrorCode.OK),
+                Tuple.Create("buttonCancel", "comboBoxPortName", (object)"/dev/ttyUSB94", ErrorCode.Canceled),
+                Tuple.Create("", "comboBoxPortName", (object)"/dev/ttyUSB94", ErrorCode.Canceled),
+                Tuple.Create("buttonOk", "comboBoxPortName", (object)"", ErrorCode.DeviceNameInvalid),
+                Tuple.Create("buttonOk", "textBoxCodepage", (object)"99999", ErrorCode.CodepageInvalid),
+                Tuple.Create("buttonOk", "comboBoxMessage", (object)null, ErrorCode.MessageTypeInvalid),
+                Tuple.Create("buttonOk", "comboBoxBaudrate", (object)"fast", ErrorCode.Unknown),
+            };
+            foreach (var c in cases)
+            {
+                SerialPort port = new SerialPort("COM1");
+                Form_Connection dialog = ShowDialog(port);
+                App.Edit(dialog, c.Item2, c.Item3);
+                if (c.Item1 == "")
+                {
+                    dialog.BeginInvoke(new Action(dialog.Close));
+                }
+                else
+                {
+                    App.Click(dialog, c.Item1);
+                }
+                App.Wait(() => dialog.IsDisposed);
+                Assert.Equal(c.Item4, dialog.GetLastError());
+                Assert.Equal(c.Item4 == ErrorCode.OK ? "/dev/ttyUSB95" : "COM1", port.PortName);
+            }
+        }
+
+        [Fact]
+        public void AConversionEntryIsOneByteOrA16BitHexValue()
+        {
+            Form_Connection dialog = ShowDialog(new SerialPort("COM1"));
+            var cases = new[]
+            {
+                Tuple.Create("A", 0x41), Tuple.Create("0x3042", 0x3042), Tuple.Create("AB", -1),
+                Tuple.Create("0x", -1), Tuple.Create("0x10000", -1), Tuple.Create("\u3042", -1),
+            };
+            foreach (var c in cases)
+            {
+                App.Edit(dialog, "textBoxConvValue", c.Item1);
+                App.Click(dialog, "buttonConvSet");
+                if (c.Item2 < 0)
+                {
+                    Assert.Equal(Properties.Resources.String_OneByteOrHex, App.CloseMessageBox());
+                }
+                else
+                {
+                    dialog.Invoke(new Action(() => { }));
+                    Assert.Equal(c.Item2, dialog.ConversionManager.conversion[0].value);
+                }
+            }
+
+            // A wrong entry keeps the dialog open on OK.
+            App.Click(dialog, "buttonOk");
+            App.CloseMessageBox();
+            Assert.False(dialog.IsDisposed);
+            App.Click(dialog, "buttonCancel");
+            App.Wait(() => dialog.IsDisposed);
+        }
     }
 }

@@ -192,7 +192,8 @@ namespace WIME.Tests
                 Control control = Find(form, name);
                 if (control is ComboBox && ((ComboBox)control).DropDownStyle == ComboBoxStyle.DropDownList)
                 {
-                    ((ComboBox)control).SelectedItem = value;
+                    // No item: nothing chosen.
+                    ((ComboBox)control).SelectedIndex = (value == null) ? -1 : ((ComboBox)control).Items.IndexOf(value);
                 }
                 else if (control is CheckBox)
                 {
@@ -253,16 +254,23 @@ namespace WIME.Tests
         }
 
         /// <summary>
-        /// Quits from the menu, as a user does; the IPC channel is let go so the next Form1 can
-        /// register it.
+        /// Quits from the menu, as a user does; whether WIME ended.
         /// </summary>
-        public void Dispose()
+        public bool Quit()
         {
             if (Form != null && Form.IsHandleCreated && ui.IsAlive)
             {
                 Post(() => Menu("quitToolStripMenuItem").PerformClick());
             }
-            Assert.True(ui.Join(Timeout), "WIME did not quit");
+            return ui.Join(Timeout);
+        }
+
+        /// <summary>
+        /// The IPC channel is let go so that the next Form1 can register it.
+        /// </summary>
+        public void Dispose()
+        {
+            Quit();
             foreach (IChannel channel in ChannelServices.RegisteredChannels)
             {
                 ChannelServices.UnregisterChannel(channel);

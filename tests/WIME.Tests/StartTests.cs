@@ -38,6 +38,7 @@ namespace WIME.Tests
                 dialog.Invoke(new System.Action(dialog.Close));
                 app.Started();
                 Assert.True(app.Ui(() => app.Get<NotifyIcon>("notifyIcon1").Visible));
+                Assert.True(app.Quit());
             }
         }
     }
