@@ -6,7 +6,7 @@
 set -euo pipefail
 cd "$(dirname "$0")"
 make -s -C stubs
-dotnet build -v q src/WIME
+dotnet build -v q -clp:ErrorsOnly src/WIME
 trap 'kill $(jobs -p) 2>/dev/null' EXIT
 if [ -z "${DISPLAY:-}" ]; then
     export DISPLAY=:99
