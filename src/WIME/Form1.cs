@@ -1159,20 +1159,19 @@ namespace WIME
         {
             try
             {
-                int size = optoSerial.GetImageSize();
-                byte[] data = new byte[size];
-                IntPtr buffer = Marshal.AllocHGlobal(size);
+                byte[] data = new byte[optoSerial.GetImageSize()];
+                // The library writes straight into the pinned array.
+                GCHandle pinned = GCHandle.Alloc(data, GCHandleType.Pinned);
                 try
                 {
-                    if (optoSerial.GetCapturedData(buffer, (uint)size) != 0)
+                    if (optoSerial.GetCapturedData(pinned.AddrOfPinnedObject(), (uint)data.Length) != 0)
                     {
                         return null;
                     }
-                    Marshal.Copy(buffer, data, 0, size);
                 }
                 finally
                 {
-                    Marshal.FreeHGlobal(buffer);
+                    pinned.Free();
                 }
                 // The stream stays open for the image's lifetime, as Image.FromStream needs.
                 return Image.FromStream(new MemoryStream(data));
