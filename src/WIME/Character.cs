@@ -28,8 +28,9 @@ namespace WIME
         public int modifier;
 
         /// <summary>
-        /// The SendKeys text of a KeyMsg. The control keys' virtual-key codes equal their
-        /// characters (Enter 0x0D, Tab 0x09, BackSpace 0x08, Esc 0x1B), as do letters and digits.
+        /// The SendKeys text of a KeyMsg or a KeySim character. The control keys' virtual-key codes
+        /// equal their characters (Enter 0x0D, Tab 0x09, BackSpace 0x08, Esc 0x1B), as do letters
+        /// and digits.
         /// </summary>
         public string keyCode
         {

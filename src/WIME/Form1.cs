@@ -269,26 +269,31 @@ namespace WIME
         }
 
         /// <summary>
-        /// Returns true if any Plug and Play device whose name contains portName has a DeviceID
-        /// containing "VID_065A". The match is a substring test, so "COM1" also matches a name
-        /// containing "COM10".
+        /// Returns true if any Plug and Play device whose name holds "(portName)", as in
+        /// "USB Serial Device (COM3)", has a DeviceID containing "VID_065A". The parentheses keep
+        /// "COM1" from matching a name holding "COM10". The query's objects are disposed at once,
+        /// since the port checker calls this every second.
         /// </summary>
         private bool IsMivanixScanner(string portName)
         {
-            var ports =
-                new ManagementClass("Win32_PnPEntity")
-                    .GetInstances();
-
-            foreach (var port in ports)
+            using (var devices = new ManagementClass("Win32_PnPEntity"))
+            using (var ports = devices.GetInstances())
             {
-                var tp = port.GetPropertyValue("Name");
-                if ((tp != null) && (true == tp.ToString().Contains(portName)))
+                foreach (var port in ports)
                 {
-                    // DeviceID is not checked for null, so an entry that matches by name but has
-                    // no DeviceID throws. Callers catch this and treat it as a failed open.
-                    if (true == port.GetPropertyValue("DeviceID").ToString().Contains("VID_065A"))
+                    using (port)
                     {
-                        return true;
+                        var tp = port.GetPropertyValue("Name");
+                        if ((tp != null) && (true == tp.ToString().Contains("(" + portName + ")")))
+                        {
+                            // DeviceID is not checked for null, so an entry that matches by name but
+                            // has no DeviceID throws. Callers catch this and treat it as a failed
+                            // open.
+                            if (true == port.GetPropertyValue("DeviceID").ToString().Contains("VID_065A"))
+                            {
+                                return true;
+                            }
+                        }
                     }
                 }
             }
@@ -686,9 +691,8 @@ namespace WIME
                 if (RegistryManager.PortStopBits.Get(ref integer) == true)
                 {
                     StopBits s = (StopBits)integer;
-                    // StopBits.None is let through, but SerialPort rejects it, so a stored 0
-                    // throws here.
-                    if ((s == StopBits.None) || (s == StopBits.One) || (s == StopBits.Two))
+                    // SerialPort rejects StopBits.None, so a stored 0 falls back to One.
+                    if ((s == StopBits.One) || (s == StopBits.Two))
                     {
                         this.serialPort1.StopBits = (StopBits)integer;
                     }

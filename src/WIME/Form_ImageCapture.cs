@@ -27,6 +27,10 @@ namespace WIME
         /// 出力イメージをUIに表示するときに使用(これは静的なメンバ)
         /// </summary>
         private static Image imgOutput;
+        /// <summary>
+        /// Whether the last SetImage brought an image, not a cancel.
+        /// </summary>
+        private bool imageReceived;
 
         public Point WindowPos
         {
@@ -262,9 +266,10 @@ namespace WIME
             else
             {
                 // A null image means the capture was cancelled. The timer still runs so the
-                // controls get re-enabled.
+                // controls get re-enabled, but the image still shown is not output again.
                 CancelMessage();
             }
+            imageReceived = (img != null);
             timer.Enabled = true;
             // The handler is added once per SetImage and removed in timer_Tick. Each displayed
             // image, or each cancel, therefore gets exactly one tick that decides whether to
@@ -294,7 +299,8 @@ namespace WIME
             this.buttonImgProperty.Enabled = enable;
             this.buttonCapture.Enabled = enable;
             this.buttonOutput.Enabled = enable;
-            this.numericUpDownTimeout.Enabled = enable;
+            // The timeout stays disabled in automatic shooting (index 0).
+            this.numericUpDownTimeout.Enabled = enable && (regImgCap.triggerType != 0);
         }
 
         /// <summary>
@@ -315,11 +321,14 @@ namespace WIME
             {
                 // コントロールの使用可/不可を設定
                 EnableControl(true);
-                // Without continuous mode, serial processing is closed and the displayed image is
-                // output.
+                // Without continuous mode, serial processing is closed and the image just received
+                // is output.
                 this.form1.ReqCloseSerialProc();
                 // クリップボードへ保存
-                buttonOutput_Click(this.buttonOutput, null);
+                if (imageReceived)
+                {
+                    buttonOutput_Click(this.buttonOutput, null);
+                }
             }
         }
         #endregion
@@ -357,7 +366,15 @@ namespace WIME
         private static void _setClipboardImage()
         {
             // スレッドで設定
-            Clipboard.SetImage(imgOutput);
+            // SetClipboardImage's catch can't see what this thread throws, so it is caught here.
+            try
+            {
+                Clipboard.SetImage(imgOutput);
+            }
+            catch (Exception)
+            {
+                 ;
+            }
         }
     }
 

@@ -290,7 +290,7 @@ namespace WIME
                     //入力がリセットされているか存在しないキーがないかを調べる
                     SendKeys.Flush();
                     System.Threading.Thread.Sleep(_keyDelay / 2);
-                    SendKeys.SendWait(Convert.ToChar(character.value).ToString());
+                    SendKeys.SendWait(character.keyCode);
                     System.Threading.Thread.Sleep(_keyDelay / 2);
                     break;
                 case OutputType.ChrMsg:
@@ -379,6 +379,10 @@ namespace WIME
                 th.SetApartmentState(ApartmentState.STA);
                 th.Start();
                 th.Join();
+                if (clipboardException != null)
+                {
+                    throw clipboardException;
+                }
             }
             catch (Exception ex)
             {
@@ -402,6 +406,10 @@ namespace WIME
                 th.SetApartmentState(ApartmentState.STA);
                 th.Start();
                 th.Join();
+                if (clipboardException != null)
+                {
+                    throw clipboardException;
+                }
             }
             catch (Exception ex)
             {
@@ -417,14 +425,36 @@ namespace WIME
         /// </summary>
         private static string clipboardText = "";
 
+        /// <summary>
+        /// What the STA worker thread threw, such as the clipboard being held open by another
+        /// program; rethrown on the caller's thread, inside its try.
+        /// </summary>
+        private static Exception clipboardException;
+
         static void _getClipboardText()
         {
-            clipboardText = Clipboard.GetText();
+            clipboardException = null;
+            try
+            {
+                clipboardText = Clipboard.GetText();
+            }
+            catch (Exception ex)
+            {
+                clipboardException = ex;
+            }
         }
 
         static void _setClipboardText()
         {
-            Clipboard.SetText(clipboardText);
+            clipboardException = null;
+            try
+            {
+                Clipboard.SetText(clipboardText);
+            }
+            catch (Exception ex)
+            {
+                clipboardException = ex;
+            }
         }
     }
 }

@@ -75,13 +75,14 @@ namespace WIME
         {
             try
             {
-                RegistryKey key = Registry.CurrentUser.OpenSubKey(RegistryManager.subKey);
-                // A missing key makes OpenSubKey return null, so this line throws and the catch
+                // A missing key makes OpenSubKey return null, so the read throws and the catch
                 // falls through to the default. A value stored with a different kind than Type
-                // also throws here, for example a string where an int is expected, and that also
-                // yields the default.
-                value = (Type)key.GetValue(name);
-                key.Close();
+                // also throws there, for example a string where an int is expected, and that also
+                // yields the default; the key is closed all the same.
+                using (RegistryKey key = Registry.CurrentUser.OpenSubKey(RegistryManager.subKey))
+                {
+                    value = (Type)key.GetValue(name);
+                }
                 if (value != null)
                     return true;
             }

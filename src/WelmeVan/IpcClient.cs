@@ -13,7 +13,9 @@ namespace WelmeVan
 
         public IpcClient(string portName, string objUri)
         {
-            _clientChannel = new IpcClientChannel();
+            // A name of its own, so that another client's channel, not yet unregistered by its
+            // finalizer, doesn't stop this one registering; binary messages, as by default.
+            _clientChannel = new IpcClientChannel(Guid.NewGuid().ToString(), new BinaryClientFormatterSinkProvider());
             ChannelServices.RegisterChannel(_clientChannel, (object)_clientChannel is ISecurableChannel);
 
             string s = string.Format("ipc://{0}/{1}", portName, objUri);

@@ -391,22 +391,21 @@ namespace WelmeVan
 
             // The version prefix selects the reconnect path. Two-letter "BD" and "BF" prefixes set
             // the flag, but "BFM" is tested first and leaves it false, so a "BFM…" version is
-            // never caught by the "BF" check below.
-            String setStr = softVersion.Substring(0, 2);
-            if (setStr.CompareTo("BD") == 0)
+            // never caught by the "BF" check below. An empty version, from a failed query, matches
+            // none of them.
+            if (softVersion.StartsWith("BD"))
             {
                 Flag = true;
             }
             else
             {
-                setStr = softVersion.Substring(0, 3);
-                if (setStr.CompareTo("BFM") == 0)
+                if (softVersion.StartsWith("BFM"))
                 {
                     //SE1223用の処理になるので、そのままFlag　false
                 }
                 else
                 {
-                    if (softVersion.Substring(0, 2).CompareTo("BF") == 0)
+                    if (softVersion.StartsWith("BF"))
                     {
                         Flag = true;
                     }
@@ -508,7 +507,8 @@ namespace WelmeVan
         /// <returns>0:正常 0以上:異常を表します</returns>
         unsafe public UInt32 RevImgTransfer(IntPtr handle, UInt32 messageId, string filePath, ref ConvertImageInfo convImgInfo)
         {
-            // Starts non-zero so an exception caught below returns a failure code instead of 0.
+            // Starts non-zero, and is set non-zero again by the catch below, so an exception
+            // returns a failure code instead of 0.
             UInt32 nErrNo = 1;    //とりあえずNGを入れておく
             try
             {
@@ -564,6 +564,7 @@ namespace WelmeVan
             catch (Exception e)
             {
                 e.ToString();
+                nErrNo = 1;
             }
 
             return nErrNo;
@@ -920,9 +921,10 @@ namespace WelmeVan
         /// <returns>1:正常 0:異常を表す</returns>
         public bool IsVendorIdMivanix(String name)
         {
-            // The digits after "COM" are passed as the port number. When no COM name is found, the
-            // empty result is shorter than 3 characters and Substring throws.
-            return (OptApi_IsVendorIdMivanix(Union.ToInt(GetComPortName(name).Substring(3))) != 0);
+            // The digits after "COM" are passed as the port number. A name without one is no port
+            // the library can check, and gives false.
+            String comPortName = GetComPortName(name);
+            return (comPortName.Length > 3) && (OptApi_IsVendorIdMivanix(Union.ToInt(comPortName.Substring(3))) != 0);
         }
         #endregion
         #region 該当デバイスの識別

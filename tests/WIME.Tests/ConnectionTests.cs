@@ -27,8 +27,10 @@ namespace WIME.Tests
         public void SettingsFromTheDialogAreSavedAndThePortReopenedWithThem()
         {
             using (new Scanner())
-            using (App app = new App(App.OnScanner()).Started())
+            using (App app = new App(App.OnScanner("StopBits", 0)).Started())
             {
+                // A stored stop-bits value the port can't take reads as one stop bit.
+                Assert.True(app.Ui(() => app.Port.IsOpen && app.Port.StopBits == StopBits.One));
                 Form_Connection dialog = OpenDialog(app);
                 App.Edit(dialog, "comboBoxPortName", Scanner.Port);
                 App.Edit(dialog, "comboBoxBaudrate", "19200");
@@ -41,6 +43,7 @@ namespace WIME.Tests
                 Close(app, dialog, "buttonOk");
 
                 Assert.Equal("19200", App.Registered("Baudrate"));
+                Assert.Equal("1", App.Registered("StopBits"));
                 Assert.Equal("1", App.Registered("Parity"));
                 Assert.Equal("65001", App.Registered("Codepage"));
                 Assert.Equal("646", App.Registered("MessageType"));

@@ -106,6 +106,11 @@ namespace WIME.Tests
                 Assert.Equal(Properties.Resources.String_FailedToFwUpdate, App.CloseMessageBox());
             }
             File.Delete(firmware);
+
+            // The step after a download, with the version that a failed query (empty) or a short
+            // one gives: neither needs a reconnect.
+            Assert.Equal(0u, new WelmeVan.OptoSerial().CheckDownloadComplete("", 1, true));
+            Assert.Equal(0u, new WelmeVan.OptoSerial().CheckDownloadComplete("BX", 1, true));
         }
     }
 }

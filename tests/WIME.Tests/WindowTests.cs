@@ -95,18 +95,18 @@ namespace WIME.Tests
         }
 
         /// <summary>
-        /// A second launch's IpcClient, each in an application domain of its own, as each launch
-        /// is a process of its own: remoting channels belong to a domain, and Mono names client
-        /// and server channel alike.
+        /// A second launch's IpcClient, each launch in an application domain of its own, as each
+        /// launch is a process of its own: remoting channels belong to a domain. Each status gets
+        /// a client of its own.
         /// </summary>
         public class SecondLaunch : MarshalByRefObject
         {
-            public static void Run(string status)
+            public static void Run(params string[] statuses)
             {
                 AppDomain domain = AppDomain.CreateDomain("second launch", null, AppDomain.CurrentDomain.SetupInformation);
                 try
                 {
-                    ((SecondLaunch)domain.CreateInstanceAndUnwrap(typeof(SecondLaunch).Assembly.FullName, typeof(SecondLaunch).FullName)).Notice(status);
+                    ((SecondLaunch)domain.CreateInstanceAndUnwrap(typeof(SecondLaunch).Assembly.FullName, typeof(SecondLaunch).FullName)).Notice(statuses);
                 }
                 finally
                 {
@@ -117,11 +117,14 @@ namespace WIME.Tests
             /// <summary>
             /// What Program.Main does with the argument (Application.ProductName as WIME.exe sees it).
             /// </summary>
-            public void Notice(string status)
+            public void Notice(string[] statuses)
             {
                 Type client = typeof(Form1).Assembly.GetType("WelmeVan.IpcClient");
-                object ipc = Activator.CreateInstance(client, typeof(Form1).Assembly.GetCustomAttribute<AssemblyProductAttribute>().Product, Properties.Resources.String_ObjUri);
-                client.GetMethod("noticeStatus").Invoke(ipc, new object[] { status });
+                foreach (string status in statuses)
+                {
+                    object ipc = Activator.CreateInstance(client, typeof(Form1).Assembly.GetCustomAttribute<AssemblyProductAttribute>().Product, Properties.Resources.String_ObjUri);
+                    client.GetMethod("noticeStatus").Invoke(ipc, new object[] { status });
+                }
             }
         }
 
@@ -139,7 +142,8 @@ namespace WIME.Tests
                 Thread.Sleep(500);
                 Assert.True(app.Ui(() => suspend.Checked));
 
-                SecondLaunch.Run("1");
+                // A second client in the same domain, its predecessor not yet finalized.
+                SecondLaunch.Run("x", "1");
                 App.Wait(() => !app.Ui(() => suspend.Checked) && app.PortOpen);
             }
         }
