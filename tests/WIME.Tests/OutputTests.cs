@@ -137,7 +137,9 @@ namespace WIME.Tests
             ui.Start();
             App.Wait(() => target != null && target.Focused);
 
-            OutputManager manager = new OutputManager(0, 50, 932, WM.CLIPBOARD, table);
+            // Mono's SendWait returns before the window pastes, so the key delay (half of it
+            // after ^v) must outlast the paste before the next run takes the clipboard.
+            OutputManager manager = new OutputManager(0, 400, 932, WM.CLIPBOARD, table);
             manager.Put(Encoding.ASCII.GetBytes("AB\rCD"));
             App.Wait(() => (string)target.Invoke(new Func<string>(() => target.Text)) == "AB" + Environment.NewLine + "CD");
             manager.Finish();
