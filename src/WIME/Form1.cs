@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Runtime.InteropServices;
-using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
 using System.IO.Ports;
@@ -1123,10 +1122,10 @@ namespace WIME
                 serialPort1.Close();
             }
 
-            // The number at the end of the port's name: COM3 gives 3.
-            Match number = Regex.Match(serialPort1.PortName, @"\d+$");
+            // The number after "COM" in the port's name: COM3 gives 3, a name without one 0.
+            String comPortName = optoSerial.GetComPortName(serialPort1.PortName);
             if ((optoSerial.Create() != 0)
-                || (optoSerial.Open(number.Success ? int.Parse(number.Value) : 0, serialPort1.BaudRate, serialPort1.DataBits, (int)serialPort1.Parity, (int)serialPort1.StopBits, (int)WelmeVan.OptApi_FlowCtrl.None, true) != 0))
+                || (optoSerial.Open((comPortName.Length > 3) ? WelmeVan.Union.ToInt(comPortName.Substring(3)) : 0, serialPort1.BaudRate, serialPort1.DataBits, (int)serialPort1.Parity, (int)serialPort1.StopBits, (int)WelmeVan.OptApi_FlowCtrl.None, true) != 0))
             {
                 ReqCloseSerialProc();
                 throw new InvalidOperationException(Properties.Resources.String_FailedToConnect);
