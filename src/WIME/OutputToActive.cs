@@ -83,7 +83,7 @@ namespace WIME
             // runs past the end; each source byte yields at most one Character.
             Character[] buf = new Character[str.Length*2];
             FocusWindowHnd = GetFocusWindow();
-            uint convertLenght;
+            uint convertLength;
             byte[] remainder;
             for (int i = 0; i < buf.Length; ++i)
             {
@@ -96,22 +96,22 @@ namespace WIME
                 // Each 2-byte UTF-16 code unit becomes one Character; output stops when dst is
                 // full, and nothing is ever returned as remainder, so a trailing partial sequence
                 // is decoded by the encoding's default fallback rather than carried over.
-                remainder = ConvertToUnicodeForce(ref str, codepage, ref buf, out convertLenght); ;
+                remainder = ConvertToUnicodeForce(ref str, codepage, ref buf, out convertLength);
             }
             else
             {
-                remainder = ConvertToUnicode(ref str, codepage, ref buf, out convertLenght);
+                remainder = ConvertToUnicode(ref str, codepage, ref buf, out convertLength);
             }
 
-            if (convertLenght > 0)
+            if (convertLength > 0)
             {
                 //文字変換
-                ConvertCharacter(ref buf, convertLenght, conversionManager);
+                ConvertCharacter(ref buf, convertLength, conversionManager);
 
                 if (outputMessage != WM.NONE)
                 {
                     //文字を送信
-                    for (int i = 0; i < convertLenght; i++)
+                    for (int i = 0; i < convertLength; i++)
                     {
                         OutputCharacter(FocusWindowHnd, buf[i], outputMessage);
 
@@ -125,7 +125,7 @@ namespace WIME
                 }
                 else
                 {
-                    OutputClipboard(buf, convertLenght);
+                    OutputClipboard(buf, convertLength);
                 }
             }
             return remainder;
@@ -140,25 +140,23 @@ namespace WIME
         {
             //対象IME取得
             IntPtr hFocusWnd = IntPtr.Zero;
-            uint foregroundTreadId;
-            // The returned value is the thread id of the foreground window, which is what
-            // AttachThreadInput needs; the out value is the process id.
-            int foregroundProssesId = GetWindowThreadProcessId(GetForegroundWindow(), out foregroundTreadId);
+            uint foregroundProcessId;
+            int foregroundThreadId = GetWindowThreadProcessId(GetForegroundWindow(), out foregroundProcessId);
             int threadId = AppDomain.GetCurrentThreadId();
-            if (foregroundProssesId == threadId)
+            if (foregroundThreadId == threadId)
             {
                 hFocusWnd = GetFocus();
 
             }
             else
             {
-                if (!AttachThreadInput(threadId, foregroundProssesId, true))
+                if (!AttachThreadInput(threadId, foregroundThreadId, true))
                 {
                     return IntPtr.Zero;
                 }
                 hFocusWnd = GetFocus();
 
-                if (!AttachThreadInput(threadId, foregroundProssesId, false))
+                if (!AttachThreadInput(threadId, foregroundThreadId, false))
                 {
                     return IntPtr.Zero;
                 }
@@ -176,18 +174,18 @@ namespace WIME
         {
             uint srcIndex = 0;
             uint dstIndex = 0;
-            Encoding sjisEnc = Encoding.GetEncoding(codepage);
+            Encoding sourceEnc = Encoding.GetEncoding(codepage);
             Encoding unicodeEnc = Encoding.Unicode;
 
-            byte[] utf8Data = Encoding.Convert(sjisEnc, unicodeEnc, src);
+            byte[] unicodeData = Encoding.Convert(sourceEnc, unicodeEnc, src);
 
-            for (; srcIndex < utf8Data.Length; srcIndex += 2)
+            for (; srcIndex < unicodeData.Length; srcIndex += 2)
             {
                 if (dst.Length <= dstIndex)
                 {
                     break;
                 }
-                dst[dstIndex++].SetCharacter((utf8Data[srcIndex + 1] << 8) | utf8Data[srcIndex]);
+                dst[dstIndex++].SetCharacter((unicodeData[srcIndex + 1] << 8) | unicodeData[srcIndex]);
             }
             dstLength = dstIndex;
             return new byte[0];
@@ -205,7 +203,7 @@ namespace WIME
             uint dstIndex = 0;
             // Exception fallbacks make an incomplete or invalid byte sequence throw, which is how
             // the loop below finds where one character ends.
-            Encoding sjisEnc = Encoding.GetEncoding(codepage, new EncoderExceptionFallback(), new DecoderExceptionFallback());
+            Encoding sourceEnc = Encoding.GetEncoding(codepage, new EncoderExceptionFallback(), new DecoderExceptionFallback());
             Encoding unicodeEnc = Encoding.Unicode;
 
             //ソースをコード字変換して、一文字だけ切り出しデスティネーションにコピー
@@ -228,10 +226,10 @@ namespace WIME
                     {
                         byte[] temp = new byte[i];
                         Buffer.BlockCopy(src, j, temp, 0, i);
-                        byte[] utf8Data = Encoding.Convert(sjisEnc, unicodeEnc, temp);
+                        byte[] unicodeData = Encoding.Convert(sourceEnc, unicodeEnc, temp);
                         // srcIndex stays 0 here, so only the first UTF-16 unit of the decoded
                         // prefix is kept.
-                        dst[dstIndex++].SetCharacter((utf8Data[srcIndex + 1] << 8) | utf8Data[srcIndex]);
+                        dst[dstIndex++].SetCharacter((unicodeData[srcIndex + 1] << 8) | unicodeData[srcIndex]);
                         res = true;
                     }
                     catch (Exception ex)
@@ -260,7 +258,7 @@ namespace WIME
                     dst[dstIndex++].SetCharacter(src[j++]);
                 }
             }
-            dstLength = dstIndex; ;
+            dstLength = dstIndex;
             return new byte[0];
         }
         private void ConvertCharacter(ref Character[] dst, uint dstLength, ConversionManager conversionManager)
