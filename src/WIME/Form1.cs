@@ -172,9 +172,8 @@ namespace WIME
             if (prevIsOpen == true)
             {
                 // A port that was open is closed when the device disappears, or when DSR-based
-                // connection is on and DSR is no longer on. GetSerialPortDsrSignal returns 1 only
-                // for DsrOn.
-                if (((e.portExist == false) || ((GetSerialPortDsrSignal() != 1) && (connectOption.ByDSR == true))))
+                // connection is on and DSR is no longer on.
+                if (((e.portExist == false) || ((GetSerialPortDsrSignal() != (int)Dsr.DsrOn) && (connectOption.ByDSR == true))))
                 {
                     DebugLog.Write(" >TryClose");
                     // Gives the device half a second to settle before closing. This runs on the
@@ -282,8 +281,8 @@ namespace WIME
                 {
                     using (port)
                     {
-                        var tp = port.GetPropertyValue("Name");
-                        if ((tp != null) && (true == tp.ToString().Contains("(" + portName + ")")))
+                        var name = port.GetPropertyValue("Name");
+                        if ((name != null) && (true == name.ToString().Contains("(" + portName + ")")))
                         {
                             // DeviceID is not checked for null, so an entry that matches by name but
                             // has no DeviceID throws. Callers catch this and treat it as a failed
@@ -675,7 +674,7 @@ namespace WIME
                     Parity p = (Parity)integer;
                     if ((p == Parity.Even) || (p == Parity.None) || (p == Parity.Odd))
                     {
-                        this.serialPort1.Parity = (Parity)integer;
+                        this.serialPort1.Parity = p;
                     }
                     else
                     {
@@ -693,7 +692,7 @@ namespace WIME
                     // SerialPort rejects StopBits.None, so a stored 0 falls back to One.
                     if ((s == StopBits.One) || (s == StopBits.Two))
                     {
-                        this.serialPort1.StopBits = (StopBits)integer;
+                        this.serialPort1.StopBits = s;
                     }
                     else
                     {
@@ -722,9 +721,9 @@ namespace WIME
                     {
                         // Only these three stored message values are accepted. Anything else falls
                         // back to WM.CHAR.
-                        case 0x102: //https://msdn.microsoft.com/en-us/library/windows/desktop/dd375731(v=vs.85).aspx
-                        case 0x286:
-                        case 0:
+                        case (int)WM.CHAR: //https://msdn.microsoft.com/en-us/library/windows/desktop/dd375731(v=vs.85).aspx
+                        case (int)WM.IME_CHAR:
+                        case (int)WM.CLIPBOARD:
                             outputMessage = (WM)integer;
                             break;
                         default:
@@ -848,12 +847,12 @@ namespace WIME
 
         private void versionToolStripMenuItem_Click(object sender, System.EventArgs e)
         {
-            Form_About fin = new Form_About();
+            Form_About formAbout = new Form_About();
             isFormOpen = true;
             EnableToolStripMenu(false);
-            fin.ShowDialog();
+            formAbout.ShowDialog();
             EnableToolStripMenu(true);
-            fin.Dispose();
+            formAbout.Dispose();
             isFormOpen = false;
         }
 
