@@ -134,8 +134,7 @@ namespace WIME
 
             // The timeout applies only to trigger shooting. Index 0 is automatic shooting and
             // disables it.
-            bool trig = (regImgCap.triggerType == 0) ? false : true;
-            numericUpDownTimeout.Enabled = trig;
+            numericUpDownTimeout.Enabled = (regImgCap.triggerType != 0);
         }
   
         /// <summary>
@@ -237,7 +236,7 @@ namespace WIME
             }
             catch(InvalidOperationException exp)
             {
-                MessageBox.Show(exp.Message.ToString(), "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(exp.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 EnableControl(true);
             }
             catch (Exception exp)
@@ -454,13 +453,13 @@ namespace WIME
         {
             // comboBoxのテキストが現在値と変わっていたら設定値も変えとく
 
-            regImgCap.imgProp.subSampHori = (int)WelmeVan.Union.ToInt(comboBoxSubSamp.Text.ToString().Substring(2));
+            regImgCap.imgProp.subSampHori = WelmeVan.Union.ToInt(comboBoxSubSamp.Text.Substring(2));
             // Substring(2) drops the "1/" prefix, so "1/4" gives 4. Vertical sub-sampling always
             // equals horizontal.
             regImgCap.imgProp.subSampVert = regImgCap.imgProp.subSampHori;
 
             // JPEG is stored as 1 and any other choice as 3.
-            regImgCap.imgProp.imageFormat = (comboBoxImgFormat.Text.ToString().CompareTo("JPEG") ==0) ? 1 : 3;
+            regImgCap.imgProp.imageFormat = (comboBoxImgFormat.Text.CompareTo("JPEG") ==0) ? (int)OptApi_ImgFormat.JPEG : (int)OptApi_ImgFormat.BMP;
      
 
             regImgCap.imgProp.jpegQuality = Math.Min(100, Math.Max(5, (int)numericUpDownJpegQuality.Value));
@@ -494,8 +493,7 @@ namespace WIME
         {
 
             // JPEG quality is editable only while JPEG is selected.
-            bool format = (comboBoxImgFormat.Text.ToString().CompareTo("JPEG") == 0) ? true : false;
-            numericUpDownJpegQuality.Enabled = format;
+            numericUpDownJpegQuality.Enabled = (comboBoxImgFormat.Text.CompareTo("JPEG") == 0);
         }
 
 
