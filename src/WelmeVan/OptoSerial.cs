@@ -382,39 +382,39 @@ namespace WelmeVan
         /// <returns>0:OK 0以外はNG</returns>
         public UInt32 CheckDownloadComplete(String softVersion ,int portNum ,bool vcpFlag)
         {
-            bool Flag = false;
+            bool reconnect = false;
             UInt32 nRet = 0;
             
             // Built as "(COMn)" so it matches the parenthesised port suffix in the names returned
             // by the port list, e.g. port 3 gives "(COM3)".
-            String str1 = "(COM" + portNum.ToString() + ")";
+            String comName = "(COM" + portNum.ToString() + ")";
 
             // The version prefix selects the reconnect path. Two-letter "BD" and "BF" prefixes set
-            // the flag, but "BFM" is tested first and leaves it false, so a "BFM…" version is
+            // reconnect, but "BFM" is tested first and leaves it false, so a "BFM…" version is
             // never caught by the "BF" check below. An empty version, from a failed query, matches
             // none of them.
             if (softVersion.StartsWith("BD"))
             {
-                Flag = true;
+                reconnect = true;
             }
             else
             {
                 if (softVersion.StartsWith("BFM"))
                 {
-                    //SE1223用の処理になるので、そのままFlag　false
+                    //SE1223用の処理になるので、そのままreconnect　false
                 }
                 else
                 {
                     if (softVersion.StartsWith("BF"))
                     {
-                        Flag = true;
+                        reconnect = true;
                     }
                 }
             }
 
-            // When the flag is false, or VCP is off, nothing is closed or reopened and the result
+            // When reconnect is false, or VCP is off, nothing is closed or reopened and the result
             // stays 0 from its initial value.
-            if (Flag)
+            if (reconnect)
             {
                 if (vcpFlag)
                 {
@@ -431,7 +431,7 @@ namespace WelmeVan
                         System.Threading.Thread.Sleep(1000); // 指定したミリ秒間(1秒)停止
 
                         // 再度接続
-                        if (SearchDevice(str1, OptApi_SearchOption.None))
+                        if (SearchDevice(comName, OptApi_SearchOption.None))
                         {
                             break;
                         }
